@@ -1207,14 +1207,14 @@ SELECT id, path, artist, album, song, year, orgartist, orgalbum, o" +
 			tag+=(char)id3v2[2];
 			tag+=(char)id3v2[3];
 
-			// The frame size comes from bytes 6 and 7 only, and one is subtracted for the
-			// text-encoding byte that follows the 10-byte frame header. For example, bytes 6=0 and
+			// The frame size is the big-endian number in bytes 4 to 7, and one is subtracted for the
+			// text-encoding byte that follows the 10-byte frame header. For example, bytes 4-6=0 and
 			// 7=6 give len 5, so the value is read from offsets 11 to 15.
-			int len=((id3v2[6]<<4)+id3v2[7])-1;
+			int len=((id3v2[4]<<24)+(id3v2[5]<<16)+(id3v2[6]<<8)+id3v2[7])-1;
 
-			// The strict less-than requires at least one byte after this frame. A frame that ends
-			// exactly at the buffer end is reported with "????" and stops the loop in HandleFile.
-			if (11+len<id3v2.Length)
+			// A frame may end exactly at the buffer end. A frame that runs past it is reported with
+			// "????" and stops the loop in HandleFile.
+			if (11+len<=id3v2.Length)
 			{
 				outvalue="";
 				for (int i=0; i<len; i++)
@@ -1233,12 +1233,9 @@ SELECT id, path, artist, album, song, year, orgartist, orgalbum, o" +
 			Array.Copy(id3v2, 11+len, tmpBuffer, 0, tmpBuffer.Length);
 			id3v2=tmpBuffer;
 
-			// False here also ends the caller's loop, so the values returned for this final frame
-			// are not stored by HandleFile.
-			if (tmpBuffer.Length>0)
-				return true;
-			else
-				return false;
+			// The values of this frame are stored by HandleFile; an empty buffer ends its loop on
+			// the next call.
+			return true;
 		}
 
 		private void HandleFile(string s)
@@ -1260,7 +1257,8 @@ SELECT id, path, artist, album, song, year, orgartist, orgalbum, o" +
 				if (data[0]=='I' & data[1]=='D' & data[2]=='3')
 				{
 					//Found ID3v2 tag, get the complete tag and store it in id3V2
-					int tagSize=(data[7]<<8)+(data[8]<<4)+data[9];
+					// The size is four 7-bit bytes, 6 to 9
+					int tagSize=(data[6]<<21)+(data[7]<<14)+(data[8]<<7)+data[9];
 					id3v2=new byte[tagSize];
 					fs.Read(id3v2, 0, tagSize);
 					Id3v2Found=true;
@@ -1649,7 +1647,7 @@ SELECT id, path, artist, album, song, year, orgartist, orgalbum, o" +
 		/// Button 1 shows "&lt;&lt;" whenever the window is not at the start. Button 6 shows
 		/// "&gt;&gt;" while more than one entry lies past button 5. For example, with 8 entries at
 		/// position 3: button 1 is "&lt;&lt;", buttons 2–5 show entries 3–6, and button 6 shows
-		/// entry 7. Buttons with no entry keep their previous text.
+		/// entry 7. Buttons with no entry show no text.
 		/// </summary>
 		private void UpdateIndexButtonsPos()
 		{
@@ -1669,24 +1667,36 @@ SELECT id, path, artist, album, song, year, orgartist, orgalbum, o" +
 				buttonIndex1.Text=indexContent[pos];
 				pos++;
 			}
+			else
+				buttonIndex1.Text="";
 			if (pos < indexContent.Count)
 				buttonIndex2.Text=indexContent[pos];
+			else
+				buttonIndex2.Text="";
 			pos++;
 			if (pos < indexContent.Count)
 				buttonIndex3.Text=indexContent[pos];
+			else
+				buttonIndex3.Text="";
 			pos++;
 			if (pos < indexContent.Count)
 				buttonIndex4.Text=indexContent[pos];
+			else
+				buttonIndex4.Text="";
 
 			pos++;
 			if (pos < indexContent.Count)
 				buttonIndex5.Text=indexContent[pos];
+			else
+				buttonIndex5.Text="";
 
 			pos++;
 			if (pos < indexContent.Count-1)
 				buttonIndex6.Text=">>";
 			else if (pos == indexContent.Count-1)
 				buttonIndex6.Text=indexContent[pos];
+			else
+				buttonIndex6.Text="";
 		}
 
 		private void UpdateIndexButtons()
@@ -1769,7 +1779,7 @@ SELECT id, path, artist, album, song, year, orgartist, orgalbum, o" +
 				// The parent folder becomes the album and the folder above it becomes the artist.
 				// For example, C:\Music\Abba\Gold\01.mp3 gives album "Gold" and artist "Abba".
 				// Paths with fewer than three parts leave the full path in both.
-				string[] d=path.Split('\\');
+				string[] d=path.Split(System.IO.Path.DirectorySeparatorChar);
 				if (d.Length>=3)
 				{
 					dir=d[d.Length-2];
