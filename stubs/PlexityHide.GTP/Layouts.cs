@@ -254,7 +254,6 @@ namespace PlexityHide.GTP
 			set { this.allowResize=value; }
 		}
 
-		// True for columns made by AutoCreateColumnsFromDataset.
 		public bool ColumnDerivedFromDS
 		{
 			get { return this.columnDerivedFromDS; }

@@ -231,8 +231,6 @@ namespace PlexityHide.GTP
 				table.RowChanged+=new DataRowChangeEventHandler(this.TableRowChanged);
 				table.RowDeleted+=new DataRowChangeEventHandler(this.TableRowChanged);
 				table.TableCleared+=new DataTableClearEventHandler(this.TableCleared);
-				if (this.parent==null)
-					this.grid.AutoCreateColumns(table);
 				this.Sync();
 			}
 			this.grid.Changed();

@@ -407,19 +407,8 @@ namespace SqlServerStandIn
 		// A SQL Server-like error number for what SQLite refused.
 		static int ErrorNumber(Exception e)
 		{
-			string m = e.Message;
-			if (m.IndexOf("UNIQUE constraint") >= 0)
+			if (e.Message.IndexOf("UNIQUE constraint") >= 0)
 				return 2627;
-			if (m.IndexOf("constraint") >= 0)
-				return 547;
-			if (m.IndexOf("syntax error") >= 0)
-				return 102;
-			if (m.IndexOf("no such table") >= 0)
-				return 208;
-			if (m.IndexOf("no such column") >= 0)
-				return 207;
-			if (m.IndexOf("Must add values") >= 0)
-				return 137;
 			return 50000;
 		}
 
