@@ -91,6 +91,12 @@ namespace mp3SortMoveAndDiff
 		{
 			if( disposing )
 			{
+				// A running folder search ends with the window
+				if (lookInFoldersThread!=null)
+				{
+					lookInFoldersThread.Abort();
+					lookInFoldersThread.Join();
+				}
 				if (components != null) 
 				{
 					components.Dispose();
@@ -1175,12 +1181,24 @@ SELECT id, path, artist, album, song, year, orgartist, orgalbum, o" +
 
 		private void button1_Click(object sender, System.EventArgs e)
 		{
-			//Suspend a running search
+			//Suspend a running search while the dialog shows
+			bool suspended=false;
 			if (lookInFoldersThread!=null&&lookInFoldersThread.ThreadState==ThreadState.Running)
+			{
 				lookInFoldersThread.Suspend();
+				suspended=true;
+			}
 
 			if (folderBrowserDialog1.ShowDialog(this)==DialogResult.OK)
 			{
+				// The old search ends before the new one starts
+				if (lookInFoldersThread!=null)
+				{
+					if (suspended)
+						lookInFoldersThread.Resume();
+					lookInFoldersThread.Abort();
+					lookInFoldersThread.Join();
+				}
 				// The counters are reset for each new search. The label shows them per file.
 				filefound=0;
 				duplicatefilefound=0;
@@ -1190,6 +1208,8 @@ SELECT id, path, artist, album, song, year, orgartist, orgalbum, o" +
 				lookInFolderStart=folderBrowserDialog1.SelectedPath;
 				lookInFoldersThread.Start();
 			}
+			else if (suspended)
+				lookInFoldersThread.Resume();
 		}
 
 		private bool GetTag(out string tag, out string outvalue, ref byte[] id3v2)
@@ -1244,10 +1264,11 @@ SELECT id, path, artist, album, song, year, orgartist, orgalbum, o" +
 			string tmp="";
 			bool Id3v2Found=false;
 			byte[] id3v2=null;
+			System.IO.FileStream fs=null;
 			try
 			{
 				//Read file
-				System.IO.FileStream fs = System.IO.File.OpenRead(s);
+				fs = System.IO.File.OpenRead(s);
 				fs.Position=0;
 				tagLength=10;
 				byte[] data = new byte[tagLength];
@@ -1280,13 +1301,16 @@ SELECT id, path, artist, album, song, year, orgartist, orgalbum, o" +
 						else
 							tmp+=(char)c;
 				}
-
-				fs.Close();
 			}
 			catch (System.Exception ex)
 			{
 				//Set Result text on error;
 				tmp=ex.Message;
+			}
+			finally
+			{
+				if (fs!=null)
+					fs.Close();
 			}
 	
 			//Set Nodes Data Columns
@@ -1382,8 +1406,14 @@ SELECT id, path, artist, album, song, year, orgartist, orgalbum, o" +
 			}
 
 			dataSetLookInFolders1.Tables["files"].Rows.Clear();
-			//Inform User on progress
-			this.labelFileCount.Text="files: "+filefound.ToString()+" dups: "+duplicatefilefound.ToString();
+			//Inform User on progress, on the thread that owns the label
+			this.BeginInvoke(new ShowFilesFoundHandler(this.ShowFilesFound), new object[] {"files: "+filefound.ToString()+" dups: "+duplicatefilefound.ToString()});
+		}
+
+		private delegate void ShowFilesFoundHandler(string text);
+		private void ShowFilesFound(string text)
+		{
+			this.labelFileCount.Text=text;
 		}
 
 		private DataRow GetCorrectRow(DataTable DT, string Expr)
@@ -1427,13 +1457,20 @@ SELECT id, path, artist, album, song, year, orgartist, orgalbum, o" +
 		/// </summary>
 		private void SearchForMp3(string path)
 		{
-			string[] Files=System.IO.Directory.GetFiles(path, "*.mp3");
-			foreach (string File in Files)
-				HandleFile(File);
+			// A folder that can't be read is left out, and the search goes on
+			try
+			{
+				string[] Files=System.IO.Directory.GetFiles(path, "*.mp3");
+				foreach (string File in Files)
+					HandleFile(File);
 
-			string[] Paths=System.IO.Directory.GetDirectories(path);
-			foreach (string Dir in Paths)
-				HandleDir(Dir);
+				string[] Paths=System.IO.Directory.GetDirectories(path);
+				foreach (string Dir in Paths)
+					HandleDir(Dir);
+			}
+			catch (System.UnauthorizedAccessException)
+			{
+			}
 		}
 
 		private void ReplaceForbiddenChars(ref string s)
@@ -1447,6 +1484,8 @@ SELECT id, path, artist, album, song, year, orgartist, orgalbum, o" +
 			// The search connection always uses the configured string from app settings, replacing
 			// the one set in the designer.
 			this.sqlConnectionMusicFilesSearch.ConnectionString=this.sqlConnectionMusicFilesDB.ConnectionString;
+			// The folder search inserts from its own thread, so it has a connection of its own
+			this.sqlInsertCommand1.Connection=new SqlConnection(this.sqlConnectionMusicFilesDB.ConnectionString);
 			try
 			{
 				sqlConnectionMusicFilesDB.Open();
@@ -1490,7 +1529,7 @@ SELECT id, path, artist, album, song, year, orgartist, orgalbum, o" +
 				crit+="%";
 			// The column name is concatenated into the SQL and only comes from GetWhereCrit's
 			// fixed list. The search text is always passed as a parameter.
-			sqlDataAdapterSearch.SelectCommand.CommandText="SELECT id, path, artist, album, song, year FROM files where "+aCritCol+" like(@crit) order by "+aCritCol;
+			sqlDataAdapterSearch.SelectCommand.CommandText="SELECT id, path, artist, album, song, year, orgartist, orgalbum, orgsong, orgyear FROM files where "+aCritCol+" like(@crit) order by "+aCritCol;
 			sqlDataAdapterSearch.SelectCommand.Parameters.Clear();
 			sqlDataAdapterSearch.SelectCommand.Parameters.AddWithValue("@crit", crit);
 			dataSetForSearch.Tables["files"].Rows.Clear();
@@ -1837,7 +1876,16 @@ SELECT id, path, artist, album, song, year, orgartist, orgalbum, o" +
 			sqlCommandBatchRename.Parameters.AddWithValue("@newName", textBoxNewName.Text);
 			sqlCommandBatchRename.Parameters.AddWithValue("@oldName", textBoxOldName.Text);
 			sqlCommandBatchRename.Transaction=Tran;
-			int antal=sqlCommandBatchRename.ExecuteNonQuery();
+			int antal;
+			try
+			{
+				antal=sqlCommandBatchRename.ExecuteNonQuery();
+			}
+			catch
+			{
+				Tran.Rollback();
+				throw;
+			}
 			if (MessageBox.Show(null, "Update affects "+antal.ToString()+" rows. Commit?", "Check", MessageBoxButtons.OKCancel)==DialogResult.OK)
 				Tran.Commit();
 			else

@@ -137,7 +137,8 @@ namespace mp3SortMoveAndDiff.Tests
 	}
 
 	/// <summary>
-	/// Answers the message boxes that show while it lives, in turn, and keeps their texts.
+	/// Answers the message boxes and folder dialogs that show while it lives, in turn, and keeps
+	/// their texts.
 	/// </summary>
 	public class MessageBoxAnswers : IDisposable
 	{
@@ -157,11 +158,12 @@ namespace mp3SortMoveAndDiff.Tests
 		{
 			Form box=null;
 			foreach (Form f in Application.OpenForms)
-				if (f.GetType().Name=="MessageBoxForm")
+				if (f.GetType().Name=="MessageBoxForm"||f.GetType().Name=="DialogForm")
 					box=f;
 			if (box!=null)
 			{
-				this.Texts.Add(box.GetType().GetField("msgbox_text", BindingFlags.Instance|BindingFlags.NonPublic).GetValue(box));
+				FieldInfo text=box.GetType().GetField("msgbox_text", BindingFlags.Instance|BindingFlags.NonPublic);
+				this.Texts.Add(text!=null ? text.GetValue(box) : box.Text);
 				box.DialogResult=this.answers[this.Texts.Count-1];
 			}
 		}

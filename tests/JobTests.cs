@@ -3,6 +3,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using PlexityHide.GTP;
 using Xunit;
@@ -126,6 +127,7 @@ namespace mp3SortMoveAndDiff.Tests
 			this.form=Ui.Open();
 
 			Ui.Call(this.form, "SearchForMp3", dir);
+			Ui.Pump(50);
 			Assert.Equal("files: 4 dups: 0", Field("labelFileCount").Text);
 			string where="path=@p0 and artist=@p1 and album=@p2 and song=@p3 and year=@p4 and orgsong=@p3";
 			Assert.Equal(1, Db.Count(where, Path.Combine(dir, "long.mp3"), "Abba", "Gold", "Waterloo", "1974"));
@@ -135,8 +137,39 @@ namespace mp3SortMoveAndDiff.Tests
 			Assert.Equal(1, Db.Count("artist='Blur' and song='untitled'"));
 
 			Ui.Call(this.form, "SearchForMp3", dir);
+			Ui.Pump(50);
 			Assert.Equal("files: 8 dups: 4", Field("labelFileCount").Text);
 			Assert.Equal(4, Db.Count("1=1"));
+		}
+
+		[Fact]
+		public void LookInFoldersRunsBesideTheWindowAndAfterACancelledDialog()
+		{
+			string dir=Path.Combine(this.server.Folder, "many");
+			Directory.CreateDirectory(dir);
+			for (int i=0; i<300; i++)
+				Mp3.WriteId3v2(Path.Combine(dir, i+".mp3"), 0, Mp3.Frame("TIT2", "Song "+i));
+			this.form=Ui.Open();
+			// on the Admin tab, where the label shows
+			((TabControl)Field("tabControl1")).SelectedTab=(TabPage)Field("tabPage1");
+			((FolderBrowserDialog)Ui.Get(this.form, "folderBrowserDialog1")).SelectedPath=dir;
+			using (new MessageBoxAnswers(DialogResult.OK))
+				Ui.Click(this.form, "button1_Click");
+			Thread scan=(Thread)Ui.Get(this.form, "lookInFoldersThread");
+			// the window's own queries meanwhile
+			for (int i=0; i<20; i++)
+			{
+				Ui.Call(this.form, "UpdateFileCount");
+				Ui.Pump(1);
+			}
+			// a second search, cancelled: the first one goes on
+			using (new MessageBoxAnswers(DialogResult.Cancel))
+				Ui.Click(this.form, "button1_Click");
+			for (int i=0; i<1000 && scan.IsAlive; i++)
+				Ui.Pump(20);
+			Ui.Pump(50);
+			Assert.Equal("files: 300 dups: 0", Field("labelFileCount").Text);
+			Assert.Equal(300, Db.Count("1=1"));
 		}
 
 		[Fact]
@@ -309,6 +342,7 @@ namespace mp3SortMoveAndDiff.Tests
 		public void EditedCellIsSaved()
 		{
 			this.AddSongs();
+			Db.Scalar("update files set orgalbum=album");
 			this.form=Ui.Open();
 			this.Search("Song", "Badge");
 			Ui.Click(this.form, "buttonEnableEdit_Click");
@@ -324,7 +358,8 @@ namespace mp3SortMoveAndDiff.Tests
 				}
 			Assert.Equal("Disraeli Gears", this.Table("dataSetForSearch").Rows[0]["album"]);
 			Ui.Click(this.form, "buttonSave_Click");
-			Assert.Equal(1, Db.Count("song='Badge' and album='Disraeli Gears'"));
+			// the original value stays
+			Assert.Equal(1, Db.Count("song='Badge' and album='Disraeli Gears' and orgalbum='Gold'"));
 		}
 
 		[Fact]
