@@ -16,6 +16,7 @@ namespace mp3SortMoveAndDiff.Tests
 	{
 		private SqlServerStandIn server;
 		private Form1 form;
+		private string scanLabel;
 
 		public JobTests(SqlServerStandIn server)
 		{
@@ -32,6 +33,14 @@ namespace mp3SortMoveAndDiff.Tests
 		private Control Field(string name)
 		{
 			return (Control)Ui.Get(this.form, name);
+		}
+
+		// the scan's own label texts, apart from the window's count
+		private void RememberScanLabel(object sender, EventArgs e)
+		{
+			string text=((Control)sender).Text;
+			if (text.StartsWith("files:"))
+				this.scanLabel=text;
 		}
 
 		private Grid Grid(string name)
@@ -153,6 +162,7 @@ namespace mp3SortMoveAndDiff.Tests
 			// on the Admin tab, where the label shows
 			((TabControl)Field("tabControl1")).SelectedTab=(TabPage)Field("tabPage1");
 			((FolderBrowserDialog)Ui.Get(this.form, "folderBrowserDialog1")).SelectedPath=dir;
+			Field("labelFileCount").TextChanged+=new EventHandler(this.RememberScanLabel);
 			using (new MessageBoxAnswers(DialogResult.OK))
 				Ui.Click(this.form, "button1_Click");
 			Thread scan=(Thread)Ui.Get(this.form, "lookInFoldersThread");
@@ -168,7 +178,7 @@ namespace mp3SortMoveAndDiff.Tests
 			for (int i=0; i<1000 && scan.IsAlive; i++)
 				Ui.Pump(20);
 			Ui.Pump(50);
-			Assert.Equal("files: 300 dups: 0", Field("labelFileCount").Text);
+			Assert.Equal("files: 300 dups: 0", this.scanLabel);
 			Assert.Equal(300, Db.Count("1=1"));
 		}
 
