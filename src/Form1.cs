@@ -1258,7 +1258,7 @@ SELECT id, path, artist, album, song, year, orgartist, orgalbum, o" +
 			return true;
 		}
 
-		private void HandleFile(string s)
+		private void HandleFile(string pathFilename)
 		{
 			int tagLength;
 			string tmp="";
@@ -1268,7 +1268,7 @@ SELECT id, path, artist, album, song, year, orgartist, orgalbum, o" +
 			try
 			{
 				//Read file
-				fs = System.IO.File.OpenRead(s);
+				fs = System.IO.File.OpenRead(pathFilename);
 				fs.Position=0;
 				tagLength=10;
 				byte[] data = new byte[tagLength];
@@ -1319,7 +1319,6 @@ SELECT id, path, artist, album, song, year, orgartist, orgalbum, o" +
 			string Artist="";
 			string Year="";
 			string Etc="";
-			string pathFilename=s;
 
 			// On a read error, tmp holds the exception message. That text normally has no "TAG",
 			// so it ends up in Etc.
@@ -1660,9 +1659,9 @@ SELECT id, path, artist, album, song, year, orgartist, orgalbum, o" +
 
 		private void gridPlayList_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
-			// Character 8 is Backspace. It removes the focused playlist row, using the same
-			// index-equals-row rule as AddToPlayList.
-			if (e.KeyChar==(char)8 && gridPlayList.GridStructure.FocusedCell!=null)
+			// Backspace removes the focused playlist row, using the same index-equals-row rule as
+			// AddToPlayList.
+			if (e.KeyChar==(char)Keys.Back && gridPlayList.GridStructure.FocusedCell!=null)
 			{
 				DataRow from=dataSetFilesPlayList.Tables["files"].Rows[gridPlayList.GridStructure.FocusedCell.Node.Index];
 				from.Delete();
