@@ -1,4 +1,4 @@
-// The program's jobs, each from its start in Form1, against the SQL Server stand-in.
+// Form1 as a user drives it, each task from its start in the window, against the SQL Server stand-in.
 using System;
 using System.Data;
 using System.Data.SqlClient;
@@ -12,13 +12,13 @@ using Xunit;
 
 namespace mp3SortMoveAndDiff.Tests
 {
-	public class JobTests : IClassFixture<SqlServerStandIn>, IDisposable
+	public class Form1Tests : IClassFixture<SqlServerStandIn>, IDisposable
 	{
 		private SqlServerStandIn server;
 		private Form1 form;
 		private string scanLabel;
 
-		public JobTests(SqlServerStandIn server)
+		public Form1Tests(SqlServerStandIn server)
 		{
 			this.server=server;
 			Db.Scalar("delete from files");
@@ -274,7 +274,7 @@ namespace mp3SortMoveAndDiff.Tests
 
 			Grid grid=this.Grid("gridPlayList");
 			Assert.Equal(2, grid.GridStructure.RootNodes.Count);
-			this.Key(grid, grid.GridStructure.RootNodes[0], (char)8);
+			this.Key(grid, grid.GridStructure.RootNodes[0], (char)Keys.Back);
 			Assert.Equal(1, playList.Rows.Count);
 			Assert.Equal("Waterloo", playList.Rows[0]["song"]);
 		}
